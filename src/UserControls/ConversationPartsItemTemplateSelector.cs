@@ -20,7 +20,7 @@ namespace SylaDor.UserControls
                 throw new InvalidOperationException("Object must be of type IMConversationPart.");
             }
 
-            if (part.Type == MessageType.Message)
+            if (part.Type == ConversationPartType.Message)
             {
                 if (part.FlowDirection == Entities.IM.FlowDirection.Down)
                 {

@@ -65,6 +65,12 @@ namespace SylaDor.UserControls
         {
         }
 
+        private void viewTypeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var content = (ViewTypeComboBoxContent)this.viewTypeComboBox.SelectedItem;
+            this.SetValue(GalleryControls.ViewTypeProperty, content.Type);
+        }
+
         private void sliderImageSize_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             // The result lies in 0..1 only while the slider Minimum is 0 and Maximum is positive;

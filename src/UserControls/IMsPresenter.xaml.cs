@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SylaDor.Entities.Base;
 using SylaDor.Entities.Http;
+using SylaDor.Entities.IM;
 
 namespace SylaDor.UserControls
 {

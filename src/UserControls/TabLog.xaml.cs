@@ -16,5 +16,15 @@ namespace SylaDor.UserControls
             // this to style each item.
             logPieChart.CreateItemStyleDelegate = this.BuildCustomItemStyle;
         }
+
+        /// <summary>
+        /// Gives a chart item the brush of its entry's protocol.
+        /// </summary>
+        private Style BuildCustomItemStyle(Control item, DataPoint point)
+        {
+            var style = new Style(item.GetType());
+            style.Setters.Add(new Setter(Control.ForegroundProperty, ((ChartEntry)point.DataItem).ProtocolBrush));
+            return style;
+        }
     }
 }

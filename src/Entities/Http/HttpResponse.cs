@@ -51,7 +51,7 @@ namespace SylaDor.Entities.Http
         /// result escapes it. For example, with root C:\cap, "a\b.html" gives C:\cap\a\b.html,
         /// while "..\x" gives C:\x and throws.
         /// </summary>
-        private static string CombineWithinDirectory(string baseDirectory, string relativePath)
+        internal static string CombineWithinDirectory(string baseDirectory, string relativePath)
         {
             // An empty or null base directory means the current directory.
             var root = Path.GetFullPath(string.IsNullOrEmpty(baseDirectory) ? "." : baseDirectory);
