@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace SylaDor.Entities.Base
@@ -7,6 +9,19 @@ namespace SylaDor.Entities.Base
     /// </summary>
     public abstract class Protocol
     {
+        /// <summary>
+        /// Gives the 'event' tags of an IM or e-mail protocol, logging a warning when there are none.
+        /// </summary>
+        protected static List<XElement> GetEvents(XElement protocol, Log log)
+        {
+            var events = protocol.Elements("event").ToList();
+            if (events.Count == 0)
+            {
+                log.AddMessage("There are no 'event' tags. Skipping the protocol.", LogLineInfo.FromXElement(protocol), LogMessagePriority.Warning);
+            }
+            return events;
+        }
+
         /// <summary>
         /// Logs a warning and returns false when node has no child element called name.
         /// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using System.Xml.Linq;
 using SylaDor.Entities.Base;
 
@@ -23,15 +22,7 @@ namespace SylaDor.Entities.Email
             log.AddMessage("Processing e-mail protocol.", LogLineInfo.FromXElement(protocol));
 
             var protocolType = (ProtocolType)Enum.Parse(typeof(ProtocolType), protocol.Attribute("type").Value);
-            var events = protocol.Elements("event").ToList();
-
-            if (events.Count == 0)
-            {
-                log.AddMessage("There are no 'event' tags. Skipping the protocol.", LogLineInfo.FromXElement(protocol), LogMessagePriority.Warning);
-                return;
-            }
-
-            foreach (var node in events)
+            foreach (var node in GetEvents(protocol, log))
             {
                 var evt = new EventEmail();
                 ReadValidity(evt, node, log);

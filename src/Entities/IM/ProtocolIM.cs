@@ -23,15 +23,7 @@ namespace SylaDor.Entities.IM
             log.AddMessage("Processing IM protocol.", LogLineInfo.FromXElement(protocol));
 
             var protocolType = (ProtocolType)Enum.Parse(typeof(ProtocolType), protocol.Attribute("type").Value);
-            var events = protocol.Elements("event").ToList();
-
-            if (events.Count == 0)
-            {
-                log.AddMessage("There are no 'event' tags. Skipping the protocol.", LogLineInfo.FromXElement(protocol), LogMessagePriority.Warning);
-                return;
-            }
-
-            foreach (var node in events)
+            foreach (var node in GetEvents(protocol, log))
             {
                 var evt = new EventIM();
                 ReadValidity(evt, node, log);
