@@ -62,12 +62,15 @@ namespace SylaDor.Tests
         [Fact]
         public void MalformedHttpEventKeepsItsContentWithoutSrcAndDst()
         {
-            var evt = Assert.Single(this.ReadHttp("<event validity='crypto'>" + Src + Dst + Request + Response + "</event>"));
+            var evt = Assert.Single(this.ReadHttp(
+                "<event validity='malformed'>" + Request + Response + "</event>",
+                "<event validity='crypto'>" + Src + Dst + Request + Response + "</event>"));
 
             Assert.Equal(EventState.Malformed, evt.State);
             Assert.Contains("<request", evt.MalformedEventContent);
             Assert.DoesNotContain("<src", evt.MalformedEventContent);
             Assert.DoesNotContain("<dst", evt.MalformedEventContent);
+            Assert.Equal(1, this.Warnings);
         }
 
         [Fact]

@@ -58,8 +58,8 @@ namespace SylaDor.Entities.Http
                             evt.State = EventState.Malformed;
 
                             XElement clone = new XElement(node);
-                            clone.Element("src").Remove();
-                            clone.Element("dst").Remove();
+                            clone.Element("src")?.Remove();
+                            clone.Element("dst")?.Remove();
                             evt.MalformedEventContent = clone.ToString();
                             break;
                         default:
