@@ -114,9 +114,13 @@ namespace SylaDor
                 return false;
             }
             
-            // Identity is the GUID alone. It must be set on this instance, since Equals is called
-            // on it directly.
-            return obj is Person && ((Person)obj).guid.Equals(this.guid);
+            // Identity is the GUID alone, so two persons whose GUID is not set are equal.
+            return obj is Person && string.Equals(((Person)obj).guid, this.guid);
+        }
+
+        public override int GetHashCode()
+        {
+            return this.guid == null ? 0 : this.guid.GetHashCode();
         }
 
         protected void OnPropertyChanged(String name)
