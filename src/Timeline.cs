@@ -230,14 +230,14 @@ namespace SylaDor
             }
 
             // The worker exits at its next loop check. The state changes now, so Play can be
-            // pressed again before that thread has ended.
+            // pressed again before that thread has ended; it then exits as its successor starts.
             playerStopPending = true;
             this.state = TimelineState.Stopped;
             playerStopwatch.Reset();
         }
 
         private Stopwatch playerStopwatch;
-        private Thread playerThread;
+        private volatile Thread playerThread;
 
         /// <summary>
         /// Volatile so the worker thread sees the write made by Stop on the UI thread.
@@ -249,7 +249,7 @@ namespace SylaDor
         
         private void PlayerThreadRun()
         {
-            while (!this.playerStopPending)
+            while (!this.playerStopPending && this.playerThread == Thread.CurrentThread)
             {
                 if ((this.playerStopwatch.Elapsed.TotalSeconds) >= playerTimeBetweenChanges)
                 {
@@ -298,16 +298,16 @@ namespace SylaDor
             DateTime maxEnd = viewmodel.NotFilteredEvents[viewmodel.NotFilteredEvents.Count - 1].TimeEnd;
 
             // Spans over 31 days are widened to whole months: the first of the start month to the
-            // start of the end month's last day.
+            // end of the end month's last day.
             if ((maxEnd - minStart) > TimeSpan.FromDays(31))
             {
                 PeriodStart = new DateTime(minStart.Year, minStart.Month, 1);
-                PeriodEnd = new DateTime(maxEnd.Year, maxEnd.Month, DateTime.DaysInMonth(maxEnd.Year, maxEnd.Month));
+                PeriodEnd = new DateTime(maxEnd.Year, maxEnd.Month, DateTime.DaysInMonth(maxEnd.Year, maxEnd.Month)) + TimeSpan.FromDays(1);
             }
             else if ((maxEnd - minStart) > TimeSpan.FromDays(7))
             {
                 PeriodStart = new DateTime(minStart.Year, minStart.Month, minStart.Day);
-                PeriodEnd = new DateTime(maxEnd.Year, maxEnd.Month, maxEnd.Day);
+                PeriodEnd = new DateTime(maxEnd.Year, maxEnd.Month, maxEnd.Day) + TimeSpan.FromDays(1);
             }
             else
             {
@@ -335,13 +335,18 @@ namespace SylaDor
             Console.WriteLine("Months: " + stopwatch.Elapsed.TotalSeconds);
 
             // Hourly buckets are only computed for data spanning under 730 hours. Each bucket
-            // scans every event, so the cost grows with hours times events.
+            // scans every event, so the cost grows with hours times events. Otherwise the
+            // previous data's hours are dropped.
             if ((maxEnd - minStart) < TimeSpan.FromHours(TimestepMonth))
             {
                 stopwatch.Start();
                 this.hours = PrecalculateHours();
                 stopwatch.Stop();
                 Console.WriteLine("Hours: " + stopwatch.Elapsed.TotalSeconds);
+            }
+            else
+            {
+                this.hours.Clear();
             }
             
             RecalculateTimelineData();
@@ -444,12 +449,12 @@ namespace SylaDor
         private void RecalculateTimelineData()
         {
             // Visible spans over 8765 hours show months, spans over 168 hours show days, and
-            // shorter ones show hours.
+            // shorter ones show hours, or days where no hours were computed.
             if (VisiblePeriodEnd - VisiblePeriodStart > TimeSpan.FromHours(Timeline.TimestepYear))
             {
                 Data = months;
             }
-            else if (VisiblePeriodEnd - VisiblePeriodStart > TimeSpan.FromHours(Timeline.TimestepWeek))
+            else if (VisiblePeriodEnd - VisiblePeriodStart > TimeSpan.FromHours(Timeline.TimestepWeek) || hours.Count == 0)
             {
                 Data = days;
             }
