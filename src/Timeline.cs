@@ -218,7 +218,7 @@ namespace SylaDor
 
             // This must be cleared before the new thread starts, or its loop exits straight away.
             playerStopPending = false;
-            playerThread = new Thread(PlayerThreadRun) { Name = "Timeline player thread" };
+            playerThread = new Thread(PlayerThreadRun) { Name = "Timeline player thread", IsBackground = true };
             playerThread.Start();
         }
 
