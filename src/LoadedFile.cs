@@ -33,14 +33,14 @@ namespace SylaDor
         /// </summary>
         public override bool Equals(object obj)
         {
-            LoadedFile vr = obj as LoadedFile;
-            if (vr == null)
+            LoadedFile other = obj as LoadedFile;
+            if (other == null)
             {
                 return false;
             }
             else
             {
-                return vr.FullPath.Equals(this.FullPath);
+                return other.FullPath.Equals(this.FullPath);
             }
         }
 

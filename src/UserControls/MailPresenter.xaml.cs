@@ -35,8 +35,8 @@ namespace SylaDor.UserControls
 
         private static void OnEventChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
-            MailPresenter httpEventPresenter = source as MailPresenter;
-            if(httpEventPresenter != null)
+            MailPresenter mailPresenter = source as MailPresenter;
+            if(mailPresenter != null)
             {
                 if(e.NewValue != null)
                 {
@@ -44,26 +44,26 @@ namespace SylaDor.UserControls
                     // States other than Valid and Malformed keep whichever view was shown before.
                     if (evt.State == EventState.Valid)
                     {
-                        httpEventPresenter.validView.Visibility = Visibility.Visible;
-                        httpEventPresenter.malformedView.Visibility = Visibility.Collapsed;
+                        mailPresenter.validView.Visibility = Visibility.Visible;
+                        mailPresenter.malformedView.Visibility = Visibility.Collapsed;
                     }
                     else if (evt.State == EventState.Malformed)
                     {
-                        httpEventPresenter.validView.Visibility = Visibility.Collapsed;
-                        httpEventPresenter.malformedView.Visibility = Visibility.Visible;
+                        mailPresenter.validView.Visibility = Visibility.Collapsed;
+                        mailPresenter.malformedView.Visibility = Visibility.Visible;
                     }
                     // Hidden rather than Collapsed, so the placeholder keeps its layout space.
-                    httpEventPresenter.noEventLoadedGrid.Visibility = Visibility.Hidden;
-                    httpEventPresenter.eventInfoGrid.Visibility = Visibility.Visible;
+                    mailPresenter.noEventLoadedGrid.Visibility = Visibility.Hidden;
+                    mailPresenter.eventInfoGrid.Visibility = Visibility.Visible;
 
-                    httpEventPresenter.DataContext = e.NewValue;
+                    mailPresenter.DataContext = e.NewValue;
                 }
                 else
                 {
                     // Clearing the event shows the placeholder again but leaves DataContext on the
                     // previous event.
-                    httpEventPresenter.noEventLoadedGrid.Visibility = Visibility.Visible;
-                    httpEventPresenter.eventInfoGrid.Visibility = Visibility.Hidden;
+                    mailPresenter.noEventLoadedGrid.Visibility = Visibility.Visible;
+                    mailPresenter.eventInfoGrid.Visibility = Visibility.Hidden;
                 }
             }
         }

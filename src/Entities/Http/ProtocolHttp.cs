@@ -167,8 +167,8 @@ namespace SylaDor.Entities.Http
                             if (!TestAttribute(e, "file", "event/response", log)) continue;
                             if (!TestAttribute(e, "url", "event/response", log)) continue;
 
-                            DateTime timestamp2;
-                            if (!DateTime.TryParse(e.Attribute("time").Value, out timestamp2))
+                            DateTime responseTimestamp;
+                            if (!DateTime.TryParse(e.Attribute("time").Value, out responseTimestamp))
                             {
                                 evt.MalformedEventReason.Add(log.AddMessage("Couldn't parse attribute 'time' in 'event/response' tag.",
                                     LogLineInfo.FromXElement(e), LogMessagePriority.Warning));
@@ -183,8 +183,8 @@ namespace SylaDor.Entities.Http
                                 continue;
                             }
 
-                            Uri url2;
-                            if (!Uri.TryCreate(e.Attribute("url").Value, UriKind.RelativeOrAbsolute, out url2))
+                            Uri responseUrl;
+                            if (!Uri.TryCreate(e.Attribute("url").Value, UriKind.RelativeOrAbsolute, out responseUrl))
                             {
                                 evt.MalformedEventReason.Add(log.AddMessage("Couldn't parse attribute 'url' in 'event/response' tag.",
                                     LogLineInfo.FromXElement(e), LogMessagePriority.Warning));
@@ -194,11 +194,11 @@ namespace SylaDor.Entities.Http
                             var response = new HttpResponse()
                             {
                                 IsWebresponse = false,
-                                Timestamp = timestamp2,
+                                Timestamp = responseTimestamp,
                                 MimeType = e.Attribute("type").Value,
                                 Length = length,
                                 File = e.Attribute("file").Value,
-                                Uri = url2
+                                Uri = responseUrl
                             };
                             // An 'archive' attribute is what marks a response as a web response.
                             if (e.Attribute("archive") != null)
