@@ -23,8 +23,7 @@ namespace SylaDor.UserControls
             }
 
             // ColorCode returns the XML as HTML markup with colour styling.
-            string result = colorizer.Colorize(xml, Languages.Xml);
-            return result;
+            return colorizer.Colorize(xml, Languages.Xml);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -43,8 +43,7 @@ namespace SylaDor.ValueConverters
             // black.
             if (value is ProtocolType)
             {
-                var valueAsProtocolType = (ProtocolType)value;
-                switch (valueAsProtocolType)
+                switch ((ProtocolType)value)
                 {
                     // Each protocol family shares a hue in graded shades: e-mail uses greens from
                     // bright IMAP to dark SMTP, and IM uses purples.

@@ -15,8 +15,7 @@ namespace SylaDor.ValueConverters
         {
             // The value must be a boxed ProtocolType; null or any other type makes this cast
             // throw.
-            var t = (ProtocolType)value;
-            switch (t)
+            switch ((ProtocolType)value)
             {
                 case ProtocolType.HTTP: return "HTTP";
                 case ProtocolType.EmailImap: return "Email - IMAP";
