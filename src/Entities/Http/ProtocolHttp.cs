@@ -27,15 +27,7 @@ namespace SylaDor.Entities.Http
             #region Get single events
 
             // Only direct 'event' children of the protocol element are read.
-            var events = protocol.Elements("event").ToList();
-
-            if (events == null || events.Count == 0)
-            {
-                log.AddMessage("There are no 'event' tags. Skipping the protocol.", LogLineInfo.FromXElement(protocol), LogMessagePriority.Warning);
-                return;
-            }
-
-            foreach (var node in events)
+            foreach (var node in GetEvents(protocol, log))
             {
                 var evt = new EventHttp();
                 var requests = new List<HttpRequest>();
